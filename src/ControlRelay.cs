@@ -165,19 +165,19 @@ public class ControlRelay : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Player 1's typed keys go into p2Controls and player 2's into p1Controls, so p1Input ends up
-	/// with player 2's string. Each string fills at most 4 slots; a longer one throws here.
+	/// Player 1's typed keys go to p1Input and player 2's to p2Input. Each string fills at most 4
+	/// slots; a longer one throws here.
 	/// </summary>
 	void RelayControls () {
 		for (int i = 0; i < p1String.Length; i++) {
 			// Input.GetKey takes lowercase key names, so the uppercase display letters are
 			// lowered.
-			p2Controls[i] = p1String.Substring(i, 1).ToLower();
+			p1Controls[i] = p1String.Substring(i, 1).ToLower();
 		}
 		p1Input.chars = p1Controls;
 		
 		for (int i = 0; i < p2String.Length; i++) {
-			p1Controls[i] = p2String.Substring(i, 1).ToLower();
+			p2Controls[i] = p2String.Substring(i, 1).ToLower();
 		}
 		p2Input.chars = p2Controls;
 	}

@@ -122,8 +122,8 @@ public class Player : MonoBehaviour {
 	}
 
 	void Move () {
-		// Force is fixed at 200 per second; the speed field plays no part here.
-		this.rigidbody2D.AddForce (new Vector2 (200f * Time.deltaTime * h, 200f * Time.deltaTime * v));
+		// Force is speed per second.
+		this.rigidbody2D.AddForce (new Vector2 (speed * Time.deltaTime * h, speed * Time.deltaTime * v));
 
 		// Turns the ship to point its up axis at otherPlayer; both ships at one position gives a
 		// zero vector.

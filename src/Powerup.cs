@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The numeric values double as Player.powerUpState: RapidFire 1, TripleFire 2, QuadFire 3.
+/// One less than the value is Player.powerUpState: RapidFire 0 (plain shot), TripleFire 1, QuadFire 2.
 /// </summary>
 public enum PowerupTypes { Health, RapidFire, TripleFire, QuadFire };
 
@@ -21,15 +21,15 @@ public class Powerup : MonoBehaviour {
 		// Remove the powerup
 		Destroy (this.gameObject);
 		
-		// Health sends EffectDuration cut to an int as the heal amount; healthBack plays no part.
+		// Health heals by healthBack.
 		if (PowerupType == PowerupTypes.Health) {
 			// Give 'em some lovin
 			other.gameObject.BroadcastMessage("OnHealth",
-				(int)EffectDuration,
+				healthBack,
 				SendMessageOptions.DontRequireReceiver);
 		}else {
-			// The enum value goes straight into powerUpState.
-			p.powerUpState = (int)PowerupType;
+			// Player.Fire takes 1 as the triple shot and 2 as the quad shot.
+			p.powerUpState = (int)PowerupType - 1;
 			p.powerupTime = EffectDuration;
 		}
 	}

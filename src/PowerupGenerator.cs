@@ -53,7 +53,7 @@ public class PowerupGenerator : MonoBehaviour {
 					}
 
 					// If you're found, get no candy
-					if(Level.Occupied[i].x == xWatch || Level.Occupied[i].y == yWatch) {
+					if(Level.Occupied[i].x == xWatch && Level.Occupied[i].y == yWatch) {
 						result = Vector2.zero;
 					}
 				}
@@ -64,7 +64,7 @@ public class PowerupGenerator : MonoBehaviour {
 
 			for (int i = 0; i < players.Length && result != Vector2.zero; i++) {
 				// Cull if too close
-				if ((players[i].transform.position - (Vector3)result).sqrMagnitude < dist2)
+				if ((players[i].transform.position - (Vector3)(result - new Vector2(Level.Width, Level.Height) * .5f)).sqrMagnitude < dist2)
 					result = Vector2.zero;
 			}
 		}
