@@ -56,11 +56,10 @@ namespace UnityEngine {
 			}
 			foreach (Object o in doomed) {
 				var part = o as Component;
-				var g = o as GameObject;
 				if (part != null)
 					part.gameObject.parts.Remove (part);
 				else
-					(g.parent == null ? roots : g.parent.children).Remove (g);
+					((GameObject)o).siblings.Remove ((GameObject)o);
 			}
 			doomed.Clear ();
 			if (nextScene != null) {

@@ -88,6 +88,9 @@ namespace UnityEngine {
 
 		public bool activeSelf { get { return active; } }
 
+		// The list that holds this object: its parent's children, or the scene's roots
+		internal List<GameObject> siblings { get { return parent == null ? Host.roots : parent.children; } }
+
 		internal bool activeInHierarchy {
 			get { return active && (parent == null ? Host.roots.Contains (this) : parent.activeInHierarchy); }
 		}
@@ -184,9 +187,9 @@ namespace UnityEngine {
 			set {
 				Vector3 keep = position;
 				GameObject g = gameObject;
-				(g.parent == null ? Host.roots : g.parent.children).Remove (g);
+				g.siblings.Remove (g);
 				g.parent = value == null ? null : value.gameObject;
-				(g.parent == null ? Host.roots : g.parent.children).Add (g);
+				g.siblings.Add (g);
 				position = keep;
 			}
 		}

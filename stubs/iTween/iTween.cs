@@ -30,8 +30,9 @@ public class iTween : MonoBehaviour {
 		t.time = time;
 		t.tint = true;
 		t.fromColor = color;
-		t.toColor = target.GetComponent<Renderer> ().material.color;
-		target.GetComponent<Renderer> ().material.color = color;
+		Material material = target.GetComponent<Renderer> ().material;
+		t.toColor = material.color;
+		material.color = color;
 	}
 
 	void Update () {
