@@ -105,11 +105,11 @@ public class Player : MonoBehaviour {
 
 				// The winner is taken from this object's name; any name other than Player1 or
 				// Player2 sends no win.
-				if (Equals(this.gameObject.name, "Player1")) {
+				if (this.gameObject.name == "Player1") {
 					GameObject.Find("ControlRelay").BroadcastMessage("OnWin",
 					                                                  2,
 					                                                  SendMessageOptions.DontRequireReceiver);
-				} else if (Equals(this.gameObject.name, "Player2")) {
+				} else if (this.gameObject.name == "Player2") {
 					GameObject.Find("ControlRelay").BroadcastMessage("OnWin",
 					                                                  1,
 					                                                  SendMessageOptions.DontRequireReceiver);
@@ -210,7 +210,7 @@ public class Player : MonoBehaviour {
 			lastHit = Time.time;
 
 			this.curHealth -= dmg;
-			this.rigidbody2D.AddForce ((Vector2)(transform.up * -140));
+			this.rigidbody2D.AddForce (transform.up * -140);
 			iTween.ColorFrom(this.gameObject, Color.red, 1.0f);
 
 			if (hitSound != null)
@@ -218,7 +218,7 @@ public class Player : MonoBehaviour {
 
 			// Update the display
 			if (curHealth > 0){
-				// Integer math: 10 of 100 health gives healthbarSize.y * 10 / 100.
+				// 10 of 100 health gives healthbarSize.y * 10 / 100.
 				healthBar.transform.localScale = new Vector3(
 					healthBar.transform.localScale.x,
 					healthbarSize.y * curHealth/maxHealth,
