@@ -16,6 +16,6 @@ public class Blink : MonoBehaviour {
 		renderer.material.color = 
 			new Color (
 			baseColor.r, baseColor.g, baseColor.b,
-			Mathf.Cos((Time.time)*blinkSpeed) * 0.5f + 0.5f);
+			Mathf.Cos(Time.time * blinkSpeed) * 0.5f + 0.5f);
 	}
 }

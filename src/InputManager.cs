@@ -31,11 +31,11 @@ public class InputManager : MonoBehaviour {
 		up = Input.GetKey(chars[2]) ? 1 : 0;
 		down = Input.GetKey(chars[3]) ? -1 : 0;
 		// Both keys held cancel to 0.
-		v = 1*up + 1*down;
+		v = up + down;
 
 		left = Input.GetKey(chars[0]) ? -1 : 0;
 		right = Input.GetKey(chars[1]) ? 1 : 0;
-		h = 1*left + 1*right;
+		h = left + right;
 
 		// fireButton is shared, so unless set per instance both players fire with q.
 		fire = Input.GetKeyDown(fireButton);

@@ -46,7 +46,7 @@ public class LevelMaker : MonoBehaviour {
 						Occupied.Add(new Vector2(x, y));
 						GameObject o = (GameObject)Instantiate(
 							obstacle,
-							new Vector3(-6.5f + 1*x, -4.5f + 1*y),
+							new Vector3(-6.5f + x, -4.5f + y),
 							Quaternion.identity);
 						o.transform.parent = obstacleParent.transform;
 
@@ -64,7 +64,7 @@ public class LevelMaker : MonoBehaviour {
 					Occupied.Add(new Vector2(x, y));
 					GameObject o = (GameObject)Instantiate(
 						obstacle,
-						new Vector3(-6.5f + 1*x, -4.5f + 1*y),
+						new Vector3(-6.5f + x, -4.5f + y),
 						Quaternion.identity);
 					o.transform.parent = obstacleParent.transform;
 				}
